@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Zalvazo.Devices;
 using Zalvazo.Devices.Sensors;
-using Zalvazo.FileIO;
-using Zalvazo.FileIO.StoredProfiles;
-using Zalvazo.Settings;
 
 namespace RATProX
 {
@@ -43,7 +40,7 @@ namespace RATProX
 			set { SetFeatureAssignment(value, FeatureMapping.Id.DPIDown); }
 		}
 
-		protected FeatureMapping FeatureMap { get; private set; }
+		public FeatureMapping FeatureMap { get; private set; }
 
 		public SensorProfileSettings()
 		{
@@ -79,7 +76,7 @@ namespace RATProX
 		{
 			bool retVal = false;
 
-			FeatureMap.Serialize(xmlDoc, parent);
+			retVal = FeatureMap.Serialize(xmlDoc, parent);
 
 			return retVal;
 		}

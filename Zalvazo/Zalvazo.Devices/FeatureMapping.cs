@@ -43,7 +43,10 @@ namespace Zalvazo.Devices
             return false;
         }
 
-        public void Serialize(XmlDocument xmlDoc, XmlNode parent)
+        /// <summary>
+        /// Adds the map's element to the parent; true once it is there.
+        /// </summary>
+        public bool Serialize(XmlDocument xmlDoc, XmlNode parent)
         {
             XmlElement map = xmlDoc.CreateElement(XML_TAG);
             foreach (KeyValuePair<byte, Id> assignment in this)
@@ -54,6 +57,7 @@ namespace Zalvazo.Devices
                 map.AppendChild(button);
             }
             parent.AppendChild(map);
+            return true;
         }
 
         /// <summary>

@@ -9,10 +9,7 @@ using Zalvazo.Devices.Sensors;
 using Zalvazo.Helpers;
 using Zalvazo.RATPro;
 using Zalvazo.RATPro.Components;
-using Zalvazo.RATPro.Components.Buttons;
-using Zalvazo.RATPro.Components.Canvas;
 using RATProX.Components;
-using RATProX.Events;
 
 namespace RATProX.ADNS9800
 {
@@ -111,7 +108,7 @@ namespace RATProX.ADNS9800
             
             #region pollRate
             // The integer is cast to PollRate.Hz, which makes 1000 Hz the default.
-            this.w_pollRate.Default = (PollRate.Hz)1000;
+            this.w_pollRate.Default = (Zalvazo.Devices.Sensors.PollRate.Hz)1000;
             this.w_pollRate.SettingReference = settings.SensorData.PollRate;
             #endregion
 

@@ -1,10 +1,10 @@
 using System;
 // Hardware
 using Zalvazo.RATPro;
-using Zalvazo.RATPro.RatProInterface;
+using static Zalvazo.RATPro.RatProInterface;
 using Zalvazo.Devices;
 using Zalvazo.Devices.Sensors;
-using Zalvazo.Devices.Sensors.PollRate;
+using static Zalvazo.Devices.Sensors.PollRate;
 using Zalvazo.Devices.Sensors.ADNS9800;
 // Serializing
 using System.Xml;

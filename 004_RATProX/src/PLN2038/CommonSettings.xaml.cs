@@ -7,8 +7,6 @@ namespace RATProX.PLN2038
     using Zalvazo.Branding.Mainstream.Components.SettingsTabControl;
     using Zalvazo.CustomArgs;
     using Zalvazo.Devices.Sensors.PLN2037;
-    using Zalvazo.StoredProfiles.Format;
-    using Zalvazo.WPF.GlobalUserControls.ImageButton;
 
     using Zalvazo.Helpers;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Xml;
-using Zalvazo.Common;
 using Zalvazo.RATPro;
 using Zalvazo.Devices;
 using Zalvazo.Devices.Sensors;
 using Zalvazo.Devices.Sensors.PMW3310;
-using Pr0fileEditor_Forms;
-using Zalvazo.StoredProfiles;
+using Pr0fileEditorForms;
 
 
 namespace RATProX.PMW3310

@@ -7,8 +7,7 @@ namespace RATProX.PMW3360
     using Zalvazo.Devices.Sensors;
     using Zalvazo.Devices.Sensors.PMW3360;
     using Zalvazo.RATPro;
-    using Zalvazo.RATPro.RatProInterface;
-    using Zalvazo.Serialization;
+    using static Zalvazo.RATPro.RatProInterface;
     using System.Xml;
 
     public class SensorSettings : SensorSettingsBase, ISensorSettings

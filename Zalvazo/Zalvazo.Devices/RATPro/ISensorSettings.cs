@@ -10,6 +10,8 @@ namespace Zalvazo.RATPro
     {
         RatProInterface.SupportedSensors SensorId { get; }
 
+        string FriendlyName { get; }
+
         void ResetToDefaults();
 
         /// <summary>
