@@ -112,7 +112,7 @@ namespace Zalvazo.RATPro.Components.PLN2037
         private string m_quality = string.Empty;
 
         public SurfaceDetection()
-            : base(new ChoiceEditor<Modes>(mode => mode == Modes.Off ? Localize.Off : Localize.Dynamic))
+            : base(new ChoiceEditor<Modes>(mode => mode == Modes.Off ? Localize.Off : Localize.On))
         {
         }
 
