@@ -36,7 +36,7 @@ namespace RATProX
         {
             foreach (ICommonSetting setting in m_commonSettings)
             {
-                setting.Device = device as ProfileDevice;
+                setting.Device = (ProfileDevice)device;
                 setting.Reset();
                 setting.Apply();
             }

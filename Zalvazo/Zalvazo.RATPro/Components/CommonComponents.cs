@@ -126,7 +126,7 @@ namespace Zalvazo.RATPro.Components.PLN2037
             set
             {
                 base.Device = value;
-                byte[] quality = value == null ? null : value.GetFeature(FeatureIdSurfaceQuality);
+                byte[] quality = value.GetFeature(FeatureIdSurfaceQuality);
                 m_quality = quality == null ? string.Empty : " " + Localize.Value + ": " + quality[1];
                 ApplyLocalizationStrings();
             }

@@ -111,7 +111,7 @@ namespace Zalvazo.RATPro.Components
             set
             {
                 m_device = value;
-                byte[] report = value == null ? null : value.GetFeature(FeatureId);
+                byte[] report = value.GetFeature(FeatureId);
                 if (report != null)
                 {
                     double number = (short)(report[1] | report[2] << 8) / s_scale;
