@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.IO;
 using Driver506f;
 using Microsoft.Win32;
@@ -12,6 +13,7 @@ namespace Tests
 
         [Theory]
         [InlineData("Intel64 Family 6 Model 158", "64-bit")]
+        [InlineData("Intel64 Family 6 Model 86 Stepping 2", "64-bit")]
         [InlineData("x86 Family 6 Model 158", "32-bit")]
         public void InstallUnpacksTheFilesForTheProcessorWordSize(string identifier, string expected)
         {
@@ -28,6 +30,10 @@ namespace Tests
             {
                 Installer.Install();
             }
+            catch (Win32Exception)
+            {
+                // The placeholder installer cannot start here; the files are unpacked before it.
+            }
             finally
             {
                 Registry.LocalMachine.DeleteSubKeyTree(CPU_KEY);
@@ -35,6 +41,25 @@ namespace Tests
 
             Assert.Contains(expected, File.ReadAllText(Path.Combine(s_unpacked, "dpinst.exe")));
             Assert.Contains(expected, File.ReadAllText(Path.Combine(s_unpacked, "driver.inf")));
+        }
+
+        [Fact]
+        public void InstallReportsThatItCouldNotUnpack()
+        {
+            if (Directory.Exists(s_unpacked))
+            {
+                Directory.Delete(s_unpacked, true);
+            }
+            File.WriteAllText(s_unpacked, "a file where the folder goes");
+
+            try
+            {
+                Assert.Throws<IOException>(() => Installer.Install());
+            }
+            finally
+            {
+                File.Delete(s_unpacked);
+            }
         }
     }
 }

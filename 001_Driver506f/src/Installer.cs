@@ -17,8 +17,8 @@ namespace Driver506f {
     {
       string tempDir = Path.GetTempPath() + "506fFirmwareUpdateDriverInstall";
 
-      // Every failure, including a refused elevation prompt, is swallowed, so callers cannot tell
-      // whether setup ran.
+      // Every failure, including a refused elevation prompt, reaches the caller, so callers can
+      // tell whether setup ran.
       try {
         bool Is64;
 
@@ -53,13 +53,16 @@ namespace Driver506f {
           }
          };
 
-         process.Start();
-         // to emulate synchronous made, just wait for process end.
-         process.WaitForExit();
+        using (process)
+        {
+          process.Start();
+          // to emulate synchronous made, just wait for process end.
+          process.WaitForExit();
+        }
       }
       catch(Exception)
       {
-
+        throw;
       }
     }
 
@@ -89,17 +92,17 @@ namespace Driver506f {
       object value;
       RegistryValueKind type;
 
-      if(GetValue(
-        HKLM_OpenKey(@"HARDWARE\DESCRIPTION\System\CentralProcessor\0"
-        , false) , "Identifier" , out value , out type) &&
+      using(RegistryKey key = HKLM_OpenKey(@"HARDWARE\DESCRIPTION\System\CentralProcessor\0"
+        , false))
+      if(GetValue(key , "Identifier" , out value , out type) &&
         type == RegistryValueKind.String)
       {
         string str = value as string;
         if(str != null)
         {
-          // Any processor identifier without "86" is taken as 64-bit; a missing key, value or
-          // non-string value leaves the result false, so 32-bit files are chosen.
-          ret = !str.Contains("86");
+          // Any processor identifier that does not start with "x86" is taken as 64-bit; a missing
+          // key, value or non-string value leaves the result false, so 32-bit files are chosen.
+          ret = !str.StartsWith("x86");
         }
       }
 
