@@ -44,10 +44,9 @@ namespace RATProX.ADNS9800
             // clicked.
             w_liftHeight.Slider.ValueChanged += new RoutedEventHandler(Event_Slider_ValueChanged);
 
-            // This control uses the sensor-specific settings object. The subscription below keeps
-            // the slider in step when the lift height changes outside this page.
+            // This control uses the sensor-specific settings object. The subscription in Initialize
+            // keeps the slider in step when the lift height changes outside this page.
             m_sensorSettings = RatProXInterface.Instance.GetSensorSettings(RatProInterface.SupportedSensors.ADNS9800) as SensorSettings;
-            m_sensorSettings.LiftHeightUpdated += new EventHandler(Event_SensorSettings_LiftHeightUpdated);
         }
 
         ProfileDevice Device
@@ -76,12 +75,14 @@ namespace RATProX.ADNS9800
         {
             Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(Event_ProfileDeviceUpdated);
+            m_sensorSettings.LiftHeightUpdated += new EventHandler(Event_SensorSettings_LiftHeightUpdated);
         }
 
         public void Uninitialize()
         {
             Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
+            m_sensorSettings.LiftHeightUpdated -= Event_SensorSettings_LiftHeightUpdated;
         }
 
         private void UpdateUi()

@@ -18,11 +18,11 @@ namespace RATProX.PLN2037
     public partial class LiftHeight : UserControl, IProfileSetting
     {
         /// <summary>
-        /// Three decimals show the 0.001 mm small step. The footer has no decimals, so the end
-        /// labels round: 0.2 prints as "0 mm" and 1.0 as "1 mm".
+        /// Three decimals show the 0.001 mm small step. The footer has one decimal, so the end
+        /// labels read "0.2 mm" and "1.0 mm".
         /// </summary>
         private const string TITLE_FORMAT = "{0:N3} mm";
-        private const string FOOTER_FORMAT = "{0:N0} mm";
+        private const string FOOTER_FORMAT = "{0:N1} mm";
 
         private SensorSettings m_sensorSettings;
 
@@ -45,10 +45,9 @@ namespace RATProX.PLN2037
             // clicked.
             w_liftHeight.Slider.ValueChanged += new RoutedEventHandler(Event_Slider_ValueChanged);
 
-            // This control uses the PLN2037 settings object. The subscription below keeps the
-            // slider in step when the lift height changes outside this page.
+            // This control uses the PLN2037 settings object. The subscription in Initialize keeps
+            // the slider in step when the lift height changes outside this page.
             m_sensorSettings = RatProXInterface.Instance.GetSensorSettings(RatProInterface.SupportedSensors.PLN2037) as SensorSettings;
-            m_sensorSettings.LiftHeightUpdated += new EventHandler(Event_SensorSettings_LiftHeightUpdated);
         }
 
         ProfileDevice Device
@@ -78,12 +77,14 @@ namespace RATProX.PLN2037
         {
             Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(Event_ProfileDeviceUpdated);
+            m_sensorSettings.LiftHeightUpdated += new EventHandler(Event_SensorSettings_LiftHeightUpdated);
         }
 
         public void Uninitialize()
         {
             Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
+            m_sensorSettings.LiftHeightUpdated -= Event_SensorSettings_LiftHeightUpdated;
         }
 
         private void UpdateUi()

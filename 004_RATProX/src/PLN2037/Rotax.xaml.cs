@@ -22,10 +22,7 @@ namespace RATProX.PLN2037
         {
             InitializeComponent();
 
-            // This handler stays attached for the control's lifetime. Uninitialize detaches only
-            // the language and device handlers.
             m_sensorSettings = RatProXInterface.Instance.GetSensorSettings(RatProInterface.SupportedSensors.PLN2037) as SensorSettings;
-            m_sensorSettings.RotaxUpdated += new EventHandler(Event_SensorSettings_RotaxUpdated);
         }
 
         ProfileDevice Device
@@ -53,12 +50,14 @@ namespace RATProX.PLN2037
         {
             Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(Event_ProfileDeviceUpdated);
+            m_sensorSettings.RotaxUpdated += new EventHandler(Event_SensorSettings_RotaxUpdated);
         }
 
         public void Uninitialize()
         {
             Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
+            m_sensorSettings.RotaxUpdated -= Event_SensorSettings_RotaxUpdated;
         }
 
         private void ApplyLocalizationStrings()

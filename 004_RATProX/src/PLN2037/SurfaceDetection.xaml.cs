@@ -71,6 +71,8 @@ namespace RATProX.PLN2037
         {
             Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
+            // Unchecking the surface data view switches the report off and disposes its reader.
+            w_surfaceData.IsChecked = false;
         }
 
         /// <summary>

@@ -65,8 +65,6 @@ namespace RATProX.PMW3310
 			w_liftHeight.Slider.MaximumText = 1.0.ToString() + " mm";
 			w_liftHeight.Slider.TickFrequency = 0.1;
 			w_liftHeight.DistanceMultiplier = 10;
-
-			m_sensorSettings.LiftHeightUpdated += Event_SensorSettings_LiftHeightUpdated;
 		}
 
 		public void Initialize()
@@ -74,6 +72,7 @@ namespace RATProX.PMW3310
 			EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
 			RatProXInterface.Instance.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
 			w_liftHeight.ModeChange += Event_LiftHeight_ModeChange;
+			m_sensorSettings.LiftHeightUpdated += Event_SensorSettings_LiftHeightUpdated;
 		}
 
 		public void Uninitialize()
@@ -81,6 +80,7 @@ namespace RATProX.PMW3310
 			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
 			RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
 			w_liftHeight.ModeChange -= Event_LiftHeight_ModeChange;
+			m_sensorSettings.LiftHeightUpdated -= Event_SensorSettings_LiftHeightUpdated;
 		}
 
 		private void UpdateUi()

@@ -31,6 +31,7 @@ namespace RATProX.PMW3310
         public void Uninitialize()
         {
             Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(new Handler<NoArgs>(Event_LanguagedChanged));
+            RatProXInterface.Instance.ProfileDeviceUpdated -= new EventHandler(Event_ProfileDeviceUpdated);
 
             w_rotax.Uninitialize();
             w_liftHeight.Uninitialize();

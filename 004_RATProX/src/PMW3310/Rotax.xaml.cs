@@ -30,10 +30,6 @@ namespace RATProX.PMW3310
 			IsEnabled = false;
 
 			m_sensorSettings = (SensorSettings)RatProXInterface.Instance.GetSensorSettings(RatProInterface.SupportedSensors.PMW3310);
-
-			// This is subscribed here rather than in Initialize, so updates still reach the
-			// control between Uninitialize and Initialize.
-			m_sensorSettings.RotaxUpdated += Event_SensorSettings_RotaxUpdated;
 		}
 		#endregion
 
@@ -64,12 +60,14 @@ namespace RATProX.PMW3310
 		{
 			EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
 			RatProXInterface.Instance.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
+			m_sensorSettings.RotaxUpdated += Event_SensorSettings_RotaxUpdated;
 		}
 
 		public void Uninitialize()
 		{
 			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
 			RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
+			m_sensorSettings.RotaxUpdated -= Event_SensorSettings_RotaxUpdated;
 		}
 
 		public void ResetToDefaults()
