@@ -45,7 +45,7 @@ namespace RATProX.ADNS9800
         {
             get
             {
-                return RatProInterface.SupportedSensors.TrueMove3;
+                return RatProInterface.SupportedSensors.ADNS9800;
             }
         }
 

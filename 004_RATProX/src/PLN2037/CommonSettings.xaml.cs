@@ -59,7 +59,7 @@ namespace RATProX.PLN2037
 
         public RatProInterface.SupportedSensors SensorId
         {
-            get { return RatProInterface.SupportedSensors.SENSOR_2037; }
+            get { return RatProInterface.SupportedSensors.PLN2037; }
         }
 
         public override void OnApplyTemplate()

@@ -51,7 +51,7 @@ namespace RATProX.PLN2037
 
         public Zalvazo.RATPro.RatProInterface.SupportedSensors SensorId
         {
-            get { return RatProInterface.SupportedSensors.SENSOR_2037; }
+            get { return RatProInterface.SupportedSensors.PLN2037; }
         }
 
         public override string ToString()
