@@ -10,15 +10,9 @@ namespace Tests
     {
         [Theory]
         [InlineData("ADNS9800", typeof(RATProX.ADNS9800.SensorSettings))]
-        [InlineData("SensorPixart9800", typeof(RATProX.ADNS9800.SensorSettings))]
-        [InlineData("TrueMove3", typeof(RATProX.ADNS9800.SensorSettings))]
         [InlineData("PMW3310", typeof(RATProX.PMW3310.SensorSettings))]
-        [InlineData("Pmw3310", typeof(RATProX.PMW3310.SensorSettings))]
-        [InlineData("SENSOR_3310", typeof(RATProX.PMW3310.SensorSettings))]
         [InlineData("PMW3360", typeof(RATProX.PMW3360.SensorSettings))]
-        [InlineData("Pmw3360", typeof(RATProX.PMW3360.SensorSettings))]
         [InlineData("PLN2037", typeof(RATProX.PLN2037.SensorSettings))]
-        [InlineData("SENSOR_2037", typeof(RATProX.PLN2037.SensorSettings))]
         [InlineData("PLN2038", typeof(RATProX.PLN2038.SensorSettings))]
         public void EachSensorIdGivesThatSensorsSettings(string id, Type settings)
         {

@@ -14,7 +14,7 @@ namespace RATProX.ADNS9800
     public class SensorSettings : SensorSettingsBase, ISensorSettings
     {
         // Constants
-        public const SupportedSensors SENSOR = SupportedSensors.SensorPixart9800;
+        public const SupportedSensors SENSOR = SupportedSensors.ADNS9800;
         public const string FRIENDLY_NAME = "Pixart ADNS9800";
         internal const byte FEATURE_ID_LIFT_HEIGHT = 0xEF;
         internal const double LIFT_HEIGHT_DEFAULT_VALUE = 1.2;

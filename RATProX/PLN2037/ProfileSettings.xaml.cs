@@ -113,7 +113,7 @@ namespace RATProX.PLN2037
             w_sensorDamping.SettingReference = settings.SensorData.SensorDamping;
             w_sensorDamping.FeatureId = (byte)FeaturesId.SENSOR_DAMPING;
 
-            w_pollRate.Default = Zalvazo.Devices.Sensors.PollRate.Hz.HZ_1000;
+            w_pollRate.Default = Zalvazo.Devices.Sensors.PollRate.Hz._1000;
             w_pollRate.SettingReference = settings.SensorData.PollRate;
 
             // Only the factory defaults button depends on the loaded device, and the other buttons

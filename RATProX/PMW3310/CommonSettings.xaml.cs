@@ -43,7 +43,7 @@ namespace RATProX.PMW3310
 
         public Zalvazo.RATPro.RatProInterface.SupportedSensors SensorId
         {
-            get { return RatProInterface.SupportedSensors.SENSOR_3310; }
+            get { return RatProInterface.SupportedSensors.PMW3310; }
         }
 
         /// <summary>

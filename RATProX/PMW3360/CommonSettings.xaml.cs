@@ -43,7 +43,7 @@ namespace RATProX.PMW3360
 
 		public RatProInterface.SupportedSensors SensorId
 		{
-			get { return RatProInterface.SupportedSensors.Pmw3360; }
+			get { return RatProInterface.SupportedSensors.PMW3360; }
 		}
 
 		public override void OnApplyTemplate()
@@ -73,7 +73,7 @@ namespace RATProX.PMW3360
 
 			w_liftHeight.FeatureId = 192;
 			w_liftHeight.SettingReference = settings.SensorData.LiftHeight;
-			w_liftHeight.Default = Zalvazo.Devices.Sensors.PMW3360.LiftHeight.Distance.Low;
+			w_liftHeight.Default = Zalvazo.Devices.Sensors.PMW3360.LiftHeight.Distance._2mm;
 
 			w_strafeAxis.RatInterface = RatProXInterface.Instance;
 

@@ -47,7 +47,7 @@ namespace RATProX.PMW3360
 
 		public RatProInterface.SupportedSensors SensorId
 		{
-			get { return RatProInterface.SupportedSensors.Pmw3360; }
+			get { return RatProInterface.SupportedSensors.PMW3360; }
 		}
 
 		public override string ToString()
@@ -102,7 +102,7 @@ namespace RATProX.PMW3360
 			w_precisionAim.FeatureMapReference = settings.FeatureMap;
 			w_precisionAim.Default = SensorSettings.DefaultPrecisionAim;
 
-			w_pollRate.Default = Zalvazo.Devices.Sensors.PollRate.Hz.Poll1000;
+			w_pollRate.Default = Zalvazo.Devices.Sensors.PollRate.Hz._1000;
 			w_pollRate.SettingReference = settings.SensorData.PollRate;
 
 			w_angleSnap.Default = false;

@@ -12,7 +12,7 @@ namespace RATProX.PMW3360
 
     public class SensorSettings : SensorSettingsBase, ISensorSettings
     {
-        public const SupportedSensors SENSOR = SupportedSensors.Pmw3360;
+        public const SupportedSensors SENSOR = SupportedSensors.PMW3360;
         public const string FRIENDLY_NAME = "Pixart PMW3360";
 
         internal const double ROTAX_DEFAULT_VALUE = 0d;
@@ -64,7 +64,7 @@ namespace RATProX.PMW3360
         {
             get
             {
-                return SupportedSensors.Pmw3360;
+                return SupportedSensors.PMW3360;
             }
         }
 

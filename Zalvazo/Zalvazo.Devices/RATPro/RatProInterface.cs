@@ -10,20 +10,14 @@ namespace Zalvazo.RATPro
     public class RatProInterface
     {
         /// <summary>
-        /// The sensors a mouse can have. Each sensor has one value; the other names are its aliases.
+        /// The sensors a mouse can have.
         /// </summary>
         public enum SupportedSensors : byte
         {
             ADNS9800 = 1,
-            SensorPixart9800 = ADNS9800,
-            TrueMove3 = ADNS9800,
             PMW3310 = 2,
-            Pmw3310 = PMW3310,
-            SENSOR_3310 = PMW3310,
             PMW3360 = 3,
-            Pmw3360 = PMW3360,
             PLN2037 = 4,
-            SENSOR_2037 = PLN2037,
             PLN2038 = 5
         }
 

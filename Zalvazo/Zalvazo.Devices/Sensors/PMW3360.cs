@@ -18,8 +18,7 @@ namespace Zalvazo.Devices.Sensors.PMW3360
         public enum Distance
         {
             _2mm,
-            _3mm,
-            Low = _2mm
+            _3mm
         }
     }
 }
