@@ -64,11 +64,11 @@ namespace RATProX.ADNS9800
 
             #region liftHeight
             // if you are adding a component for each sensor you must set this to a unique id
-            w_liftHeight.FeatureId = 0xef;
+            w_liftHeight.FeatureId = SensorSettings.FEATURE_ID_LIFT_HEIGHT;
             // Lift height gets its reference and its default of 1.2 before the loop below
             // registers the components with the sensor settings.
             w_liftHeight.SettingReference = settings.SensorData.LiftHeight;
-            w_liftHeight.Default = 1.2;
+            w_liftHeight.Default = SensorSettings.LIFT_HEIGHT_DEFAULT_VALUE;
             #endregion
 
             #region strafeAxis

@@ -107,8 +107,7 @@ namespace RATProX.ADNS9800
             #endregion
             
             #region pollRate
-            // The integer is cast to PollRate.Hz, which makes 1000 Hz the default.
-            this.w_pollRate.Default = (Zalvazo.Devices.Sensors.PollRate.Hz)1000;
+            this.w_pollRate.Default = SensorSettings.POLL_RATE_DEFAULT;
             this.w_pollRate.SettingReference = settings.SensorData.PollRate;
             #endregion
 

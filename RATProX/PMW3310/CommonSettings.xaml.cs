@@ -76,14 +76,14 @@ namespace RATProX.PMW3310
             // Initialize components.
             w_rotax.FeatureId = (byte)FeaturesId.ROTAX;
             w_rotax.SettingReference = settings.SensorData.Rotax;
-            w_rotax.Default = 0;
+            w_rotax.Default = SensorSettings.ROTAX_DEFAULT_VALUE;
 
             w_liftHeight.FeatureId = (byte)FeaturesId.LIFT_DETECTION;
             w_liftHeight.SettingReference = settings.SensorData.LiftDetection;
             // Unlike the rotation default, the lift default is a LiftDetection object with its
             // Value set to 0.5.
             w_liftHeight.Default = new LiftDetection();
-            w_liftHeight.Default.Value = 0.5;
+            w_liftHeight.Default.Value = SensorSettings.LIFT_DETECTION_DEFAULT_VALUE;
 
             // Inform the strafe axis component of the currently loaded device.
             w_strafeAxis.RatInterface = RatProXInterface.Instance;

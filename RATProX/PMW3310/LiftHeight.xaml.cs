@@ -141,7 +141,7 @@ namespace RATProX.PMW3310
 		{
 			// In report 207, offset 1 holds the lift detection value and offset 2 holds the
 			// status.
-			byte[] feature = Device.GetFeature(207);
+			byte[] feature = Device.GetFeature(SensorSettings.FEATURE_ID_LIFT_DETECTION);
 
 			// Ignore changes to the value.
 			m_settings.LiftDetection.Value = LiftDetection.Deserialize(feature, 1);
@@ -153,7 +153,7 @@ namespace RATProX.PMW3310
 			// The report is two bytes: id 207, then the command at offset 1.
 			byte[] data = new byte[2];
 
-			data[0] = 207;
+			data[0] = SensorSettings.FEATURE_ID_LIFT_DETECTION;
 			LiftDetection.SerializeCommand(ref data, 1, command);
 
 			Device.SetFeature( data );

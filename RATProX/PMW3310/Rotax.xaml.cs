@@ -74,7 +74,7 @@ namespace RATProX.PMW3310
 		{
 			// This only moves the control. The device is written only by Apply or the Apply
 			// button.
-			w_rotax.Value = 0.0;
+			w_rotax.Value = SensorSettings.ROTAX_DEFAULT_VALUE;
 		}
 
 		public void Apply()

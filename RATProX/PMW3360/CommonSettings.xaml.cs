@@ -67,11 +67,11 @@ namespace RATProX.PMW3360
 			// SensorSettings.
 			SensorSettings settings = (SensorSettings)m_ratInterface.GetSensorSettings(SensorId);
 
-			w_rotax.FeatureId = 193;
+			w_rotax.FeatureId = SensorSettings.FEATURE_ID_ROTAX;
 			w_rotax.SettingReference = settings.SensorData.Rotax;
-			w_rotax.Default = 0d;
+			w_rotax.Default = SensorSettings.ROTAX_DEFAULT_VALUE;
 
-			w_liftHeight.FeatureId = 192;
+			w_liftHeight.FeatureId = SensorSettings.FEATURE_ID_LIFT_HEIGHT;
 			w_liftHeight.SettingReference = settings.SensorData.LiftHeight;
 			w_liftHeight.Default = Zalvazo.Devices.Sensors.PMW3360.LiftHeight.Distance._2mm;
 
