@@ -20,14 +20,11 @@ namespace Driver506f {
       // Every failure, including a refused elevation prompt, reaches the caller, so callers can
       // tell whether setup ran.
       try {
-        bool Is64;
-
-        Is64 = Is64BitReg();
+        bool Is64 = Is64BitReg();
 
         Directory.CreateDirectory(tempDir);
 
-        Assembly executingAssembly;
-        executingAssembly = Assembly.GetExecutingAssembly();
+        Assembly executingAssembly = Assembly.GetExecutingAssembly();
         foreach (var resource in executingAssembly.GetManifestResourceNames())
         {
           // A resource whose name holds both tags is copied only for the detected architecture,
@@ -42,8 +39,7 @@ namespace Driver506f {
           }
         }
 
-        Process process;
-        process = new Process()
+        Process process = new Process()
         {
           StartInfo = {
             RedirectStandardOutput = false,
@@ -118,10 +114,9 @@ namespace Driver506f {
       // Leading and trailing backslashes are removed because subkey paths must be relative to the
       // hive.
       key = key.Trim(new[] {'\\'});
-      string newkey = key;
 
 
-      return writable ? Registry.LocalMachine.CreateSubKey(newkey) : Registry.LocalMachine.OpenSubKey(newkey);
+      return writable ? Registry.LocalMachine.CreateSubKey(key) : Registry.LocalMachine.OpenSubKey(key);
 
 
     }

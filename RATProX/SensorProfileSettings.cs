@@ -74,18 +74,12 @@ namespace RATProX
 
 		public virtual bool Serialize( XmlDocument xmlDoc, XmlNode parent )
 		{
-			bool retVal = false;
-
-			retVal = FeatureMap.Serialize(xmlDoc, parent);
-
-			return retVal;
+			return FeatureMap.Serialize(xmlDoc, parent);
 		}
 
 		public virtual bool Deserialize( XmlNode parent )
 		{
-			bool retVal = false;
-
-			retVal = FeatureMap.Deserialize( parent[FeatureMap.XmlTag()] );
+			bool retVal = FeatureMap.Deserialize( parent[FeatureMap.XmlTag()] );
 
 			// Stored profiles may lack some buttons. This adds an UnSelected entry for each
 			// missing one, so every button id except UnSelected has a key.

@@ -83,7 +83,7 @@ namespace RATProX.PLN2037
             // DPI.
             w_dpi.Control.DpiMinimum = 100;
             w_dpi.Control.DpiMaximum = 8200;
-            w_dpi.Control.DpiStep = (uint)DPI_STEP;
+            w_dpi.Control.DpiStep = DPI_STEP;
             w_dpi.Default = SensorSettings.DefaultDpiValues;
             w_dpi.SettingReference = settings.SensorData.DpiValues;
 
@@ -99,7 +99,7 @@ namespace RATProX.PLN2037
             // Uses the same range and DPI_STEP as the DPI tab, while the sensor step stays at 1.
             w_precisionAim.DpiMaximum = 8200;
             w_precisionAim.SensorDpiStep = 1;
-            w_precisionAim.DpiStep = (uint)DPI_STEP;
+            w_precisionAim.DpiStep = DPI_STEP;
             w_precisionAim.DefaultButtonId = Controller.ButtonId.PrecisionAimButton;
             w_precisionAim.SettingReference = settings.PrecisionAim;
             // Receives the same settings.FeatureMap that the DPI buttons were given.

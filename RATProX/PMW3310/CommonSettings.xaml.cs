@@ -32,8 +32,7 @@ namespace RATProX.PMW3310
 
             foreach (var t in w_settingsTab.Items)
             {
-                object curItem = (t as TabItem).Content;
-                UIElement ele = GeneralHelpers.FindInterface<ICommonSetting>(curItem as UIElement);
+                UIElement ele = GeneralHelpers.FindInterface<ICommonSetting>((t as TabItem).Content as UIElement);
                 if (ele != null)
                 {
                     m_settings.Add(ele as ICommonSetting);

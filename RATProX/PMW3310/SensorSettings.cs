@@ -60,15 +60,15 @@ namespace RATProX.PMW3310
         /// </summary>
         internal static readonly DpiValues DefaultDpiValues = new DpiValues(50)
         {
-            new DpiValue((ushort)800, (ushort)800, true),
-            new DpiValue((ushort)1600, (ushort)1600, true),
-            new DpiValue((ushort)5000, (ushort)5000, true)
+            new DpiValue(800, 800, true),
+            new DpiValue(1600, 1600, true),
+            new DpiValue(5000, 5000, true)
         };
 
         /// <summary>
         /// Precision aim defaults to 400 on both axes.
         /// </summary>
-        internal static readonly DpiValue DefaultPrecisionAim = new DpiValue((ushort)400, (ushort)400, true);
+        internal static readonly DpiValue DefaultPrecisionAim = new DpiValue(400, 400, true);
 
         #endregion
 
