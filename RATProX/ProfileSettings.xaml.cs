@@ -138,7 +138,7 @@ namespace RATProX
 		{
 			// Each call adds another subscription, so call this once per Uninitialize.
 			RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(this.Event_ProfileDeviceUpdated);
-			EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+			EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
 		}	// Initialize
 
 		// ********************************************************************
@@ -147,7 +147,7 @@ namespace RATProX
 			// A new delegate with the same target and method still removes the earlier
 			// subscription.
 			RatProXInterface.Instance.ProfileDeviceUpdated -= new EventHandler(this.Event_ProfileDeviceUpdated);
-			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
 		}	// Uninitialize
 
 		// ********************************************************************
@@ -201,10 +201,10 @@ namespace RATProX
 		// ********************************************************************
 		// ********************************************************************
 
-		private void Event_LanguagedChanged(NoArgs args)
+		private void Event_LanguageChanged(NoArgs args)
 		{
 			this.ApplyLocalizationStrings();
-		}	// Event_LanguagedChanged
+		}	// Event_LanguageChanged
 
 		private void Event_Reset_Click(object sender, RoutedEventArgs e)
 		{

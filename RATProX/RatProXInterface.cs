@@ -117,7 +117,7 @@ namespace RATProX
         /// <summary>
         /// Has the mouse take the strafe axis's present position as its centre.
         /// </summary>
-        public void CalibrateStraife()
+        public void CalibrateStrafe()
         {
             ProfileDevice.SetFeature(new byte[] { STRAFE_CALIBRATION_REPORT_ID, 1 });
         }

@@ -43,7 +43,7 @@ namespace Tests
             Assert.True(s_rat.IsStrafeEnabled);
             s_rat.IsStrafeEnabled = false;
             Assert.False(s_rat.IsStrafeEnabled);
-            s_rat.CalibrateStraife();
+            s_rat.CalibrateStrafe();
             SimulatedMouse.Plugged.TiltStrafeAxis(200);
             s_rat.JoystickValueChanged -= changed;
 

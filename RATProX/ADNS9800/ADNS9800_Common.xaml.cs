@@ -11,7 +11,7 @@ namespace RATProX.ADNS9800
 
         public void Initialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             w_liftHeight.Initialize();
             w_strafeAxis.Initialize();
         }
@@ -20,7 +20,7 @@ namespace RATProX.ADNS9800
         {
             // Must mirror Initialize; without this unregister the event keeps holding this control
             // and relabels it after teardown.
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             w_liftHeight.Uninitialize();
             w_strafeAxis.Uninitialize();
         }
@@ -39,7 +39,7 @@ namespace RATProX.ADNS9800
             w_strafeAxisTab.Header = Pr0fileEditorForms.Localize.StrafeAxis.ToUpper();
         }
 
-        private void Event_LanguagedChanged(Zalvazo.CustomArgs.NoArgs args)
+        private void Event_LanguageChanged(Zalvazo.CustomArgs.NoArgs args)
         {
             ApplyLocalizationStrings();
         }

@@ -56,7 +56,7 @@ namespace RATProX.ADNS9800
         public void Initialize(RatProInterface ratInterface)
         {
             m_ratInterface = ratInterface;
-            EventsInstance.Events.LanguageChanged.Register(new Zalvazo.Interfaces.Handler<Zalvazo.CustomArgs.NoArgs>(Event_LanguagedChanged));
+            EventsInstance.Events.LanguageChanged.Register(new Zalvazo.Interfaces.Handler<Zalvazo.CustomArgs.NoArgs>(Event_LanguageChanged));
             m_ratInterface.ProfileDeviceUpdated += new EventHandler(this.Event_ProfileDeviceUpdated);
 
             // get the settings for this sensor
@@ -86,7 +86,7 @@ namespace RATProX.ADNS9800
         public void Uninitialize()
         {
             // Removes the two handlers added by Initialize.
-            EventsInstance.Events.LanguageChanged.Unregister(new Zalvazo.Interfaces.Handler<Zalvazo.CustomArgs.NoArgs>(Event_LanguagedChanged));
+            EventsInstance.Events.LanguageChanged.Unregister(new Zalvazo.Interfaces.Handler<Zalvazo.CustomArgs.NoArgs>(Event_LanguageChanged));
             m_ratInterface.ProfileDeviceUpdated -= new EventHandler(this.Event_ProfileDeviceUpdated);
         }
 
@@ -135,7 +135,7 @@ namespace RATProX.ADNS9800
             w_windowsSettings.IsEnabled = true;
         }
 
-        private void Event_LanguagedChanged(Zalvazo.CustomArgs.NoArgs args)
+        private void Event_LanguageChanged(Zalvazo.CustomArgs.NoArgs args)
         {
             this.ApplyLocalizationStrings();
         }

@@ -73,14 +73,14 @@ namespace RATProX.ADNS9800
 
         public void Initialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(Event_ProfileDeviceUpdated);
             m_sensorSettings.LiftHeightUpdated += new EventHandler(Event_SensorSettings_LiftHeightUpdated);
         }
 
         public void Uninitialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
             m_sensorSettings.LiftHeightUpdated -= Event_SensorSettings_LiftHeightUpdated;
         }
@@ -153,7 +153,7 @@ namespace RATProX.ADNS9800
         }
 
 
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             ApplyLocalizationStrings();
         }

@@ -77,7 +77,7 @@ namespace RATProX.PLN2037
             m_ratInterface = ratInterface;
 
             // Register events.
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             m_ratInterface.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
 
             // GetSensorSettings must return the PLN2037 SensorSettings for this sensor id, or the
@@ -121,7 +121,7 @@ namespace RATProX.PLN2037
         public void Uninitialize()
         {
             // Unregister events.
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             m_ratInterface.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
         }
 
@@ -157,7 +157,7 @@ namespace RATProX.PLN2037
             this.w_windowsSettings.IsEnabled = true;
         }
 
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             this.ApplyLocalizationStrings();
         }

@@ -75,14 +75,14 @@ namespace RATProX.PLN2037
 
         public void Initialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(Event_ProfileDeviceUpdated);
             m_sensorSettings.LiftHeightUpdated += new EventHandler(Event_SensorSettings_LiftHeightUpdated);
         }
 
         public void Uninitialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
             m_sensorSettings.LiftHeightUpdated -= Event_SensorSettings_LiftHeightUpdated;
         }
@@ -151,7 +151,7 @@ namespace RATProX.PLN2037
         }
 
 
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             ApplyLocalizationStrings();
         }

@@ -11,7 +11,7 @@ namespace RATProX.PLN2037
         {
             // Tab headers follow language switches only while this handler is registered, from
             // here until Uninitialize.
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(new Handler<NoArgs>(Event_LanguagedChanged));
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(new Handler<NoArgs>(Event_LanguageChanged));
 
             w_rotax.Initialize();
             w_surfaceDetection.Initialize();
@@ -20,7 +20,7 @@ namespace RATProX.PLN2037
 
         public void Uninitialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(new Handler<NoArgs>(Event_LanguagedChanged));
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(new Handler<NoArgs>(Event_LanguageChanged));
 
             w_rotax.Uninitialize();
             w_surfaceDetection.Uninitialize();
@@ -49,7 +49,7 @@ namespace RATProX.PLN2037
             w_strafeAxisTab.Header = Pr0fileEditorForms.Localize.StrafeAxis.ToUpper();
         }
 
-        void Event_LanguagedChanged(NoArgs args)
+        void Event_LanguageChanged(NoArgs args)
         {
             ApplyLocalizationStrings();
         }

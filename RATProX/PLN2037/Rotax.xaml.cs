@@ -48,14 +48,14 @@ namespace RATProX.PLN2037
 
         public void Initialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(Event_ProfileDeviceUpdated);
             m_sensorSettings.RotaxUpdated += new EventHandler(Event_SensorSettings_RotaxUpdated);
         }
 
         public void Uninitialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
             m_sensorSettings.RotaxUpdated -= Event_SensorSettings_RotaxUpdated;
         }
@@ -107,7 +107,7 @@ namespace RATProX.PLN2037
         }
 
 
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             ApplyLocalizationStrings();
         }

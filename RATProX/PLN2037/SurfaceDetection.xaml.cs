@@ -63,13 +63,13 @@ namespace RATProX.PLN2037
 
         public void Initialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(Event_ProfileDeviceUpdated);
         }
 
         public void Uninitialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
             // Unchecking the surface data view switches the report off and disposes its reader.
             w_surfaceData.IsChecked = false;
@@ -141,7 +141,7 @@ namespace RATProX.PLN2037
         }
 
 
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             ApplyLocalizationStrings();
         }

@@ -89,7 +89,7 @@ namespace RATProX.PLN2038
             this.m_ratInterface = ratInterface;
 
             // start localization
-            ProfileEvents.EventsInstance.Events.LanguageChanged.Register(this.Event_LanguagedChanged);
+            ProfileEvents.EventsInstance.Events.LanguageChanged.Register(this.Event_LanguageChanged);
 
             this.m_ratInterface.ProfileDeviceUpdated += this.Event_ProfileDeviceUpdated;
 
@@ -129,7 +129,7 @@ namespace RATProX.PLN2038
         public void Uninitialize()
         {
             // The same handler that Initialize registered and subscribed is removed here.
-            ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(this.Event_LanguagedChanged);
+            ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(this.Event_LanguageChanged);
 
             this.m_ratInterface.ProfileDeviceUpdated -= this.Event_ProfileDeviceUpdated;
         }
@@ -195,7 +195,7 @@ namespace RATProX.PLN2038
         /// Updates the localization strings
         /// </summary>
         /// <param name="args">No event args associated with event</param>
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             // Relabels the page whenever the language changes, for as long as the handler is
             // registered.

@@ -46,7 +46,7 @@ namespace RATProX.PMW3310
         }
 
         /// <summary>
-        /// Localized text is applied once the template is in place. Event_LanguagedChanged applies
+        /// Localized text is applied once the template is in place. Event_LanguageChanged applies
         /// it again on each language change.
         /// </summary>
         public override void OnApplyTemplate()
@@ -65,7 +65,7 @@ namespace RATProX.PMW3310
             m_ratInterface = ratInterface;
 
             // Register events.
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
             m_ratInterface.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
 
             // GetSensorSettings must return the PMW3310 SensorSettings for this sensor id, or the
@@ -104,7 +104,7 @@ namespace RATProX.PMW3310
         public void Uninitialize()
         {
             // Unregister events.
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
             m_ratInterface.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
         }
 
@@ -156,7 +156,7 @@ namespace RATProX.PMW3310
             this.w_windowsSettings.IsEnabled = true;
         }
 
-        private void Event_LanguagedChanged(NoArgs args)
+        private void Event_LanguageChanged(NoArgs args)
         {
             this.ApplyLocalizationStrings();
         }

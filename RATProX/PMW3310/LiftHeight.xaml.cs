@@ -69,7 +69,7 @@ namespace RATProX.PMW3310
 
 		public void Initialize()
 		{
-			EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+			EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
 			RatProXInterface.Instance.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
 			w_liftHeight.ModeChange += Event_LiftHeight_ModeChange;
 			m_sensorSettings.LiftHeightUpdated += Event_SensorSettings_LiftHeightUpdated;
@@ -77,7 +77,7 @@ namespace RATProX.PMW3310
 
 		public void Uninitialize()
 		{
-			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
 			RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
 			w_liftHeight.ModeChange -= Event_LiftHeight_ModeChange;
 			m_sensorSettings.LiftHeightUpdated -= Event_SensorSettings_LiftHeightUpdated;
@@ -288,7 +288,7 @@ namespace RATProX.PMW3310
 			LoadUiValues();
 		}
 
-		private void Event_LanguagedChanged(NoArgs args)
+		private void Event_LanguageChanged(NoArgs args)
 		{
 			ApplyLocalizationStrings();
 		}

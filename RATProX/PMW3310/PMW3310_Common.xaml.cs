@@ -20,7 +20,7 @@ namespace RATProX.PMW3310
 
         public void Initialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(new Handler<NoArgs>(Event_LanguagedChanged));
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Register(new Handler<NoArgs>(Event_LanguageChanged));
             // The page's enabled state is recalculated on every device update.
             RatProXInterface.Instance.ProfileDeviceUpdated += new EventHandler(Event_ProfileDeviceUpdated);
 
@@ -30,7 +30,7 @@ namespace RATProX.PMW3310
 
         public void Uninitialize()
         {
-            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(new Handler<NoArgs>(Event_LanguagedChanged));
+            Zalvazo.ProfileEvents.EventsInstance.Events.LanguageChanged.Unregister(new Handler<NoArgs>(Event_LanguageChanged));
             RatProXInterface.Instance.ProfileDeviceUpdated -= new EventHandler(Event_ProfileDeviceUpdated);
 
             w_rotax.Uninitialize();
@@ -64,7 +64,7 @@ namespace RATProX.PMW3310
             IsEnabled = true;
         }
 
-        void Event_LanguagedChanged(NoArgs args)
+        void Event_LanguageChanged(NoArgs args)
         {
             ApplyLocalizationStrings();
         }

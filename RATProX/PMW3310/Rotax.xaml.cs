@@ -58,14 +58,14 @@ namespace RATProX.PMW3310
 
 		public void Initialize()
 		{
-			EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+			EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
 			RatProXInterface.Instance.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
 			m_sensorSettings.RotaxUpdated += Event_SensorSettings_RotaxUpdated;
 		}
 
 		public void Uninitialize()
 		{
-			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
 			RatProXInterface.Instance.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
 			m_sensorSettings.RotaxUpdated -= Event_SensorSettings_RotaxUpdated;
 		}
@@ -141,7 +141,7 @@ namespace RATProX.PMW3310
 			LoadUiValues();
 		}
 
-		private void Event_LanguagedChanged(NoArgs args)
+		private void Event_LanguageChanged(NoArgs args)
 		{
 			ApplyLocalizationStrings();
 		}

@@ -50,7 +50,7 @@ namespace RATProX.PMW3360
 		{
 			base.OnApplyTemplate();
 			// Text is set once the template exists. Later language changes reapply it through
-			// Event_LanguagedChanged.
+			// Event_LanguageChanged.
 			ApplyLocalizationStrings();
 		}
 
@@ -60,7 +60,7 @@ namespace RATProX.PMW3360
 			// Uninitialize read it.
 			m_ratInterface = ratInterface;
 
-			EventsInstance.Events.LanguageChanged.Register(Event_LanguagedChanged);
+			EventsInstance.Events.LanguageChanged.Register(Event_LanguageChanged);
 			m_ratInterface.ProfileDeviceUpdated += Event_ProfileDeviceUpdated;
 
 			// Throws InvalidCastException if the settings for this sensor are not a
@@ -87,7 +87,7 @@ namespace RATProX.PMW3360
 		public void Uninitialize()
 		{
 			// Must follow Initialize. Before it, m_ratInterface is null and this line throws.
-			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguagedChanged);
+			EventsInstance.Events.LanguageChanged.Unregister(Event_LanguageChanged);
 			m_ratInterface.ProfileDeviceUpdated -= Event_ProfileDeviceUpdated;
 		}
 
@@ -141,7 +141,7 @@ namespace RATProX.PMW3360
 			w_windowsSettings.IsEnabled = true;
 		}
 
-		private void Event_LanguagedChanged(NoArgs args)
+		private void Event_LanguageChanged(NoArgs args)
 		{
 			ApplyLocalizationStrings();
 		}

@@ -23,7 +23,7 @@ namespace RATProX.Pages.Settings.Components
 
         private RatProXInterface m_ratInterface;
 
-        private ProfileDevice s_profileDevice = null;
+        private ProfileDevice m_profileDevice = null;
 
         public StrafeAxis()
         {
@@ -57,12 +57,12 @@ namespace RATProX.Pages.Settings.Components
         {
             private get
             {
-                return this.s_profileDevice;
+                return this.m_profileDevice;
             }
 
             set
             {
-                this.s_profileDevice = value;
+                this.m_profileDevice = value;
                 this.ProfileDeviceUpdated();
             }
         }
@@ -205,7 +205,7 @@ namespace RATProX.Pages.Settings.Components
                 {
                     try
                     {
-                        this.m_ratInterface.CalibrateStraife();
+                        this.m_ratInterface.CalibrateStrafe();
                     }
                     catch (Exception exc)
                     {
