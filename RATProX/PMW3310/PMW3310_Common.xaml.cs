@@ -46,7 +46,7 @@ namespace RATProX.PMW3310
 
         /// <summary>
         /// The page starts each update disabled and is re-enabled only when a device is present and
-        /// its sensor is HW_PMW; every early return leaves it disabled.
+        /// its sensor is PMW3310; every early return leaves it disabled.
         /// </summary>
         void Event_ProfileDeviceUpdated(object sender, EventArgs e)
         {
@@ -58,7 +58,7 @@ namespace RATProX.PMW3310
                 return;
 
             //If ratpro isn't built to handle the hardware revision
-            if (RatProXInterface.Instance.Sensor != Zalvazo.RATPro.RatProInterface.SupportedSensors.HW_PMW)
+            if (RatProXInterface.Instance.Sensor != Zalvazo.RATPro.RatProInterface.SupportedSensors.PMW3310)
                 return;
 
             IsEnabled = true;
